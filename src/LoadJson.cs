@@ -81,7 +81,7 @@ public class LoadJson : MonoBehaviour
     }
 
     /// <summary>
-    /// Always returns null; the list is built but never filled.
+    /// Reads one GameObjData row a line, as JsonLoader does; null for a missing or empty file.
     /// </summary>
     public static List<GameObjData> LoadJsonByArr(string dataName)
     {
@@ -104,6 +104,11 @@ public class LoadJson : MonoBehaviour
         if (fileContent.Length > 0)
         {
             List<GameObjData> listGameObjData = new List<GameObjData>();
+            foreach (string line in fileContent.Split(new[] { '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries))
+            {
+                listGameObjData.Add(JsonUtility.FromJson<GameObjData>(line));
+            }
+            return listGameObjData;
         }
         return null;
     }

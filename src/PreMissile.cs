@@ -299,7 +299,7 @@ public class PreMissile : MonoBehaviour
                 {
                     if (objData[y, x] == StarCodeList[g])
                     {
-                        GameObj.InsGameObj(StarCodeList[g], x, y);
+                        GameObj.InsGameObj(StarCodeList[g], x, y, 0);
                     }
                 }
             }

@@ -40,6 +40,7 @@ public class StarSceneScr : MonoBehaviour
 
         //初始化事件
         anysdk.AnySDKUser.getInstance().setListener(this, "UserExternalCall");
+        StartCoroutine(Test());
     }
 
     // Update is called once per frame

@@ -17,6 +17,7 @@ public class SystemTextData
     public static String MaidAddress = "Prefabs/Maid/";
     public static String AchAtrAddress = "UI/trophy/";
     public static String SpineAddress = "Spine/";
+    public static String AudioAddress = "Sound/";
    
 
     public static String LevelDataName = "LevelData";

@@ -6,12 +6,12 @@ using UnityEngine.SceneManagement;
 /// Level select screen: unlocks level buttons from the saved progress and loads the game scene only
 /// for unlocked levels.
 /// </summary>
-public class ChooseSceneTriScr : MonoBehaviour {
+public class ChooseLevelScene : MonoBehaviour {
 	public GameObject Missile,Text;
     public GameObject[] arrLevel;
     private Rigidbody2D RigbodyMissile;
     private bool isCanOpenLevel;
-    public static int levelNum;
+    public static int LevelNumGlobal;
 	// Use this for initialization
 	void Start () {
         isCanOpenLevel = true;
@@ -20,6 +20,7 @@ public class ChooseSceneTriScr : MonoBehaviour {
         // Progress is read once here, so a save changed later in this scene does not unlock more
         // buttons until the scene reloads.
         LevelOpen(StarSceneScr.gameSaveGlobal);
+        StartCoroutine(PhysicalPower.TimeRunning());
     }
 
 	// Update is called once per frame
@@ -32,6 +33,7 @@ public class ChooseSceneTriScr : MonoBehaviour {
             StartCoroutine(Test());
             isCanOpenLevel = true;
         }
+        MissileMove();
 	}
     void MissileMove()
     {
@@ -61,7 +63,7 @@ public class ChooseSceneTriScr : MonoBehaviour {
         // Level n is playable only when the saved progress is at least n.
         if (StarSceneScr.gameSaveGlobal >= levelNum)
         {
-            ChooseSceneTriScr.levelNum = levelNum;
+            ChooseLevelScene.LevelNumGlobal = levelNum;
             SceneManager.LoadScene("GameLevels");
         }
         else
