@@ -21,7 +21,14 @@ public static class Program
             line = line.Trim();
             if (line == "" || line.StartsWith("#")) continue;
             Console.WriteLine("> " + line);
-            Command(line);
+            try
+            {
+                Command(line);
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            {
+                Console.WriteLine("bad command: " + line);
+            }
         }
     }
 

@@ -125,15 +125,15 @@ namespace UnityEngine
             }
             if (method == null) return false;
             ParameterInfo[] parameters = method.GetParameters();
-            object[] args = parameters.Length == 0 ? new object[0]
-                : new[] { value is IConvertible && !parameters[0].ParameterType.IsInstanceOfType(value) ? Convert.ChangeType(value, parameters[0].ParameterType) : value };
             try
             {
+                object[] args = parameters.Length == 0 ? new object[0]
+                    : new[] { value is IConvertible && !parameters[0].ParameterType.IsInstanceOfType(value) ? Convert.ChangeType(value, parameters[0].ParameterType) : value };
                 method.Invoke(behaviour, args);
             }
-            catch (TargetInvocationException e)
+            catch (Exception e)
             {
-                LogException(e.InnerException);
+                LogException(e is TargetInvocationException ? e.InnerException : e);
             }
             return true;
         }
