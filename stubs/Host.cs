@@ -16,7 +16,7 @@ namespace UnityEngine
         public const float FrameSeconds = 0.02f;
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
-        internal static readonly List<Object> destroyQueue = new List<Object>();
+        internal static readonly List<GameObject> destroyQueue = new List<GameObject>();
         internal static string pendingScene;
         internal static double time;
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -90,7 +90,7 @@ namespace UnityEngine
         static bool Pending(GameObject obj)
         {
             for (Transform t = obj.transform; t != null; t = t.parent)
-                if (t.gameObject.destroyed || destroyQueue.Contains(t.gameObject)) return true;
+                if (destroyQueue.Contains(t.gameObject)) return true;
             return false;
         }
 
@@ -144,17 +144,18 @@ namespace UnityEngine
             Console.Error.WriteLine(e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace);
         }
 
-        static void Send(Component target, string message, object value)
+        /// <summary>A contact message to both sides: a trigger's carries the other collider, a collision's a Collision2D.</summary>
+        static void SendBoth(Collider2D own, Collider2D other, string message, bool trigger)
         {
-            if (target.gameObject.destroyed) return;
-            foreach (MonoBehaviour behaviour in target.GetComponents<MonoBehaviour>()) Call(behaviour, message, value);
+            foreach (MonoBehaviour behaviour in own.GetComponents<MonoBehaviour>()) Call(behaviour, message, trigger ? (object)other : new Collision2D(other));
+            foreach (MonoBehaviour behaviour in other.GetComponents<MonoBehaviour>()) Call(behaviour, message, trigger ? (object)own : new Collision2D(own));
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             Coroutine coroutine = new Coroutine { owner = owner, routine = routine };
             Step(coroutine);
-            if (!coroutines.Contains(coroutine) && coroutine.routine != null) coroutines.Add(coroutine);
+            if (coroutine.routine != null) coroutines.Add(coroutine);
             return coroutine;
         }
 
@@ -185,15 +186,14 @@ namespace UnityEngine
             List<Collider2D> colliders = Active().SelectMany(g => g.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
             foreach (Rigidbody2D body in Active().SelectMany(g => g.GetComponents<Rigidbody2D>()).ToList())
             {
-                if (body.gameObject.destroyed) continue;
                 body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
                 Collider2D own = body.GetComponent<Collider2D>();
                 if (own == null) continue;
                 foreach (Collider2D other in colliders)
                 {
-                    if (other == own || own.gameObject.destroyed) continue;
+                    if (other == own) continue;
                     Vector2 apart = other.transform.position - own.transform.position;
-                    bool touching = !other.gameObject.destroyed && apart.magnitude < own.radius + other.radius;
+                    bool touching = apart.magnitude < own.radius + other.radius;
                     bool touched = contacts.TryGetValue((own, other), out bool trigger);
                     if (touching && !touched)
                     {
@@ -201,28 +201,24 @@ namespace UnityEngine
                         contacts[(own, other)] = trigger;
                         if (trigger)
                         {
-                            Send(own, "OnTriggerEnter2D", other);
-                            Send(other, "OnTriggerEnter2D", own);
+                            SendBoth(own, other, "OnTriggerEnter2D", true);
                             continue;
                         }
                         double r = other.transform.rotation.eulerAngles.z * Math.PI / 180;
                         Vector2 normal = new Vector2((float)-Math.Sin(r), (float)Math.Cos(r));
                         float along = body.velocity.x * normal.x + body.velocity.y * normal.y;
                         body.velocity = body.velocity - normal * (2 * along);
-                        Send(own, "OnCollisionEnter2D", new Collision2D(other));
-                        Send(other, "OnCollisionEnter2D", new Collision2D(own));
+                        SendBoth(own, other, "OnCollisionEnter2D", false);
                     }
                     else if (touching && !trigger)
                     {
-                        Send(own, "OnCollisionStay2D", new Collision2D(other));
-                        Send(other, "OnCollisionStay2D", new Collision2D(own));
+                        SendBoth(own, other, "OnCollisionStay2D", false);
                     }
                     else if (!touching && touched)
                     {
                         contacts.Remove((own, other));
                         bool exitTrigger = own.isTrigger || other.isTrigger;
-                        Send(own, exitTrigger ? "OnTriggerExit2D" : "OnCollisionExit2D", exitTrigger ? (object)other : new Collision2D(other));
-                        Send(other, exitTrigger ? "OnTriggerExit2D" : "OnCollisionExit2D", exitTrigger ? (object)own : new Collision2D(own));
+                        SendBoth(own, other, exitTrigger ? "OnTriggerExit2D" : "OnCollisionExit2D", exitTrigger);
                     }
                 }
             }
@@ -230,19 +226,11 @@ namespace UnityEngine
 
         static void DestroyQueued()
         {
-            foreach (Object obj in destroyQueue.ToList())
+            foreach (GameObject gameObject in destroyQueue.ToList())
             {
-                if (obj is GameObject gameObject)
-                {
-                    if (gameObject.transform.parent != null) gameObject.transform.parent.children.Remove(gameObject.transform);
-                    roots.Remove(gameObject);
-                    foreach (Transform t in Subtree(gameObject)) t.gameObject.destroyed = true;
-                }
-                else if (obj is Component component)
-                {
-                    component.gameObject.components.Remove(component);
-                    component.destroyed = true;
-                }
+                if (gameObject.transform.parent != null) gameObject.transform.parent.children.Remove(gameObject.transform);
+                roots.Remove(gameObject);
+                foreach (Transform t in Subtree(gameObject)) t.gameObject.destroyed = true;
             }
             destroyQueue.Clear();
             foreach (var key in contacts.Keys.Where(k => k.Item1.gameObject.destroyed || k.Item2.gameObject.destroyed).ToList())

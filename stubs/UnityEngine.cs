@@ -13,7 +13,6 @@ namespace UnityEngine
 
     public class Object
     {
-        [NonSerialized] internal bool destroyed;
         string objectName;
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
@@ -31,7 +30,8 @@ namespace UnityEngine
             return clone;
         }
 
-        public static void Destroy(Object obj) { Host.destroyQueue.Add(obj); }
+        /// <summary>Done at the end of the frame; the game destroys only GameObjects.</summary>
+        public static void Destroy(Object obj) { Host.destroyQueue.Add((GameObject)obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -44,7 +44,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool active = true, asset, kept;
+        internal bool active = true, asset, kept, destroyed;
         public string tag = "Untagged";
         public Transform transform { get; }
 
