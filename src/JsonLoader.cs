@@ -47,8 +47,8 @@ public class JsonLoader
             Debug.Log("can't find " + dataName + "!");
             return null;
         }
-        StreamReader dataReader = new StreamReader(DataAddress);
-        // A constructor never yields null, so this branch cannot run; the reader is never closed.
+        using StreamReader dataReader = new StreamReader(DataAddress);
+        // A constructor never yields null, so this branch cannot run.
         if (dataReader == null)
         {
             Debug.Log("data file " + dataName + " is Null!");
@@ -89,7 +89,7 @@ public class JsonLoader
             Debug.Log("can't find " + DataAddress + "!");
             return null;
         }
-        StreamReader dataReader = new StreamReader(DataAddress);
+        using StreamReader dataReader = new StreamReader(DataAddress);
         if (dataReader == null)
         {
             Debug.Log("data file " + dataName + " is Null!");

@@ -22,7 +22,7 @@ public class LoadJson : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns null for a missing or empty file; the reader is not closed.
+    /// Returns null for a missing or empty file.
     /// </summary>
     public static GameStatus LoadJsonFromFile()
     {
@@ -34,7 +34,7 @@ public class LoadJson : MonoBehaviour
         }
 
 
-        StreamReader sr = new StreamReader(filePath);
+        using StreamReader sr = new StreamReader(filePath);
         if (sr == null)
         {
             return null;
@@ -62,7 +62,7 @@ public class LoadJson : MonoBehaviour
         }
 
 
-        StreamReader sr = new StreamReader(filePath);
+        using StreamReader sr = new StreamReader(filePath);
         if (sr == null)
         {
             return null;
@@ -93,7 +93,7 @@ public class LoadJson : MonoBehaviour
         }
 
 
-        StreamReader sr = new StreamReader(filePath);
+        using StreamReader sr = new StreamReader(filePath);
         if (sr == null)
         {
             return null;
@@ -119,7 +119,7 @@ public class LoadJson : MonoBehaviour
     /// </summary>
     public static void TestJson(string dataName)
     {
-        StreamReader sr = new StreamReader(Application.dataPath + "/Resources/" + dataName + ".json");
+        using StreamReader sr = new StreamReader(Application.dataPath + "/Resources/" + dataName + ".json");
         int a = sr.Read();
         string b = sr.ReadLine();
         string c = sr.ReadLine();

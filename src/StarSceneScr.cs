@@ -116,7 +116,7 @@ public class StarSceneScr : MonoBehaviour
             case 0:  //初始化SDK成功回调 
                 Debug.Log("初始化SDK成功回调");
                 anysdk.AnySDKUtil.stringToDictionary(msg);
-                StrGlobal = anysdk.AnySDKUtil.stringToDictionary(msg).ToString();
+                StrGlobal = str;
                 codeStr = "零";
                 break;
             case 1: 
@@ -189,7 +189,7 @@ public class StarSceneScr : MonoBehaviour
                 Debug.Log("初始化SDK成功回调");
                 codeStr = "13"; break;
         }
-        StrGlobal = codeStr + " ：回调：" + anysdk.AnySDKUtil.stringToDictionary(msg).ToString();
+        StrGlobal = codeStr + " ：回调：" + str;
     }
     public static string StrGlobal; 
 }

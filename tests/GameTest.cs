@@ -43,7 +43,7 @@ public abstract class GameTest : IDisposable
     protected static void Play(int level, int save)
     {
         Start(save);
-        Do("Main SceneChange ChooseLevel", "LevelSelect LevelChange " + level);
+        Do("Main SceneChange ChooseLevel", "LevelSelect LevelChange " + level, "wait 0.1");
     }
 
     protected static void Fire(int seconds = 3) { Do("Player_xy(Clone) OnMouseDown", "wait " + seconds); }

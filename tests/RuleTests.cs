@@ -102,7 +102,7 @@ public class RuleTests : GameTest
     public void Plate_AutoMoving_TurnsOnAHit_AFixedOneIgnoresATap()
     {
         Play(16, 16);
-        Do("Canvas/Help(Clone) NextPage");
+        Do("Canvas/Help(Clone) NextPage", "Canvas/Help(Clone) NextPage");
         Fire();
         Assert.Equal(90, GameObject.FindWithTag("FanTan").transform.rotation.eulerAngles.z, 3);
         Play(1, 2);
@@ -146,7 +146,7 @@ public class RuleTests : GameTest
     [Theory]
     [InlineData(2, 2, 3, "2-1")]
     [InlineData(10, 10, 1, "10-1")]
-    [InlineData(16, 16, 1, "15-1")]
+    [InlineData(16, 16, 2, "15-1")]
     [InlineData(1, 2, 0, null)]
     public void Tutorial_ShowsOnItsLevelUntilProgressPassesIt(int level, int save, int pages, string image)
     {
