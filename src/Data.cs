@@ -27,8 +27,8 @@ public class Data
         GameObjDatas = new List<GameObjData>();
         // Each table is a Resources text asset whose first JSON member holds the array of rows.
         var jsonString = Resources.Load("DATA/" + SystemTextData.GameObjDataName) as TextAsset;
-        JSONNode json = JSONNode.Parse(jsonString.text); 
-        JSONNode list = json[0];
+        JsonData json = JsonMapper.ToObject(jsonString.text); 
+        JsonData list = json[0];
         for (int i = 0; i < list.Count; i++)
         {
             GameObjData goData = new GameObjData();
@@ -63,8 +63,8 @@ public class Data
     {
         LevelDatas = new List<LevelData>();
         var jsonString = Resources.Load("DATA/" + SystemTextData.LevelDataName) as TextAsset;
-        JSONNode json = JSONNode.Parse(jsonString.text);
-        JSONNode list = json[0];
+        JsonData json = JsonMapper.ToObject(jsonString.text);
+        JsonData list = json[0];
         for (int i = 0; i < list.Count; i++)
         {
             LevelData levelData = new LevelData();
@@ -84,8 +84,8 @@ public class Data
     {
         Achievement = new List<AchievementData>();
         var jsonString = Resources.Load("DATA/" + SystemTextData.AchievementName) as TextAsset;
-        JSONNode json = JSONNode.Parse(jsonString.text);
-        JSONNode list = json[0];
+        JsonData json = JsonMapper.ToObject(jsonString.text);
+        JsonData list = json[0];
         for (int i = 0; i < list.Count; i++)
         {
             AchievementData att = new AchievementData();
