@@ -47,9 +47,9 @@ public static class Achievement
         for (int i = 0; i < Data.Achievement.Count; i++)
         {
             AchievementData ach = Data.Achievement[i];
-            if (ach.Type == type && count >= ach.Count && ach.isIntFristTime == 0)
+            if (ach.Type == type && count >= ach.Count && ach.isIntFirstTime == 0)
             {
-                ach.isIntFristTime = 1;
+                ach.isIntFirstTime = 1;
                 PlayerPrefs.SetInt("isIntFristTime" + i, 1);
                 Debug.Log("Achievement reached: " + ach.Name);
             }

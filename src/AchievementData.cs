@@ -17,13 +17,13 @@ public class AchievementData
 
     public int Count;
 
-    public string DocumentTarger;
+    public string DocumentTarget;
 
     public string Document;
 
     public string Icon;
 
-    public int isIntFristTime;
+    public int isIntFirstTime;
     public int isIntCheck;
     
 }

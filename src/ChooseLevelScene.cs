@@ -9,14 +9,14 @@ using UnityEngine.SceneManagement;
 public class ChooseLevelScene : MonoBehaviour {
 	public GameObject Missile,Text;
     public GameObject[] arrLevel;
-    private Rigidbody2D RigbodyMissile;
+    private Rigidbody2D RigidbodyMissile;
     private bool isCanOpenLevel;
     public static int LevelNumGlobal;
 	// Use this for initialization
 	void Start () {
         isCanOpenLevel = true;
         Text.gameObject.SetActive(false);
-        RigbodyMissile = Missile.GetComponent<Rigidbody2D>();
+        RigidbodyMissile = Missile.GetComponent<Rigidbody2D>();
         // Progress is read once here, so a save changed later in this scene does not unlock more
         // buttons until the scene reloads.
         LevelOpen(StarSceneScr.gameSaveGlobal);
@@ -30,7 +30,7 @@ public class ChooseLevelScene : MonoBehaviour {
         if (!isCanOpenLevel)
         {
             Text.gameObject.SetActive(true);
-            StartCoroutine(Test());
+            StartCoroutine(HideText());
             isCanOpenLevel = true;
         }
         MissileMove();
@@ -41,11 +41,11 @@ public class ChooseLevelScene : MonoBehaviour {
         // left unchanged.
         if (Missile.transform.position.x <= 2.4f && Missile.transform.position.x >= 0.8)
         {
-            RigbodyMissile.velocity = Vector2.right * 1.2f;
+            RigidbodyMissile.velocity = Vector2.right * 1.2f;
         }
         else if (Missile.transform.position.x >= 2.4f)
         {
-            RigbodyMissile.velocity = Vector2.left * 2.2f;
+            RigidbodyMissile.velocity = Vector2.left * 2.2f;
         }
 
     }
@@ -72,7 +72,7 @@ public class ChooseLevelScene : MonoBehaviour {
         }
         
     }
-    public IEnumerator Test()
+    public IEnumerator HideText()
     {
         yield return new WaitForSeconds(1);
         Text.gameObject.SetActive(false);

@@ -98,13 +98,12 @@ public class Data
             att.Name = (string)list[i]["Name"];
             att.Type= int.Parse((string)list[i]["Type"]);
             att.Count = int.Parse((string)list[i]["Count"]);
-            // The table column is DocumentTarget while the field keeps its own spelling.
-            att.DocumentTarger = (string)list[i]["DocumentTarget"];
+            att.DocumentTarget = (string)list[i]["DocumentTarget"];
             att.Document = (string)list[i]["Document"];
             att.Icon = (string)list[i]["Icon"];
             // Flags are keyed by row position, so reordering the table rows moves saved flags onto
             // other achievements.
-            att.isIntFristTime = PlayerPrefs.GetInt("isIntFristTime" + i, 0);
+            att.isIntFirstTime = PlayerPrefs.GetInt("isIntFristTime" + i, 0);
             att.isIntCheck = PlayerPrefs.GetInt("isIntCheck" + i, 0);
             Achievement.Add(att);
         }

@@ -17,9 +17,9 @@ public class GameCamera : MonoBehaviour {
 	    float realityAspect = Screen.width*1.0f/Screen.height;
         
 	    //the same with aspect = mainCamera.pixelWidth / mainCameat.pixelHeight
-	    float orthographicSizeWith = size *realityAspect*2.0f  ;
+	    float orthographicSizeWidth = size *realityAspect*2.0f  ;
 
-	    if (orthographicSizeWith <  width)
+	    if (orthographicSizeWidth <  width)
 	    {
             // Solves width = 2·size·aspect for size; height is not used.
             size = width / (2.0f * realityAspect);

@@ -22,7 +22,7 @@ public class GameLevelScr : MonoBehaviour
     public static int MissileNum;
     public static float[] objData;
 
-    public static int MissionCount;
+    public static int MissileCount;
     public static GameObject[] UIMissileCount;
     public static bool isMissileCountChance;
 
@@ -46,7 +46,7 @@ public class GameLevelScr : MonoBehaviour
         GetBG(ChooseLevelScene.LevelNumGlobal);
 
         // Missiles allowed comes from the level row; the UI icons are sized to it.
-        MissionCount = Data.LevelDatas[ChooseLevelScene.LevelNumGlobal - 1].MissileCount;
+        MissileCount = Data.LevelDatas[ChooseLevelScene.LevelNumGlobal - 1].MissileCount;
         GetUIMissileCount();
 
         // Tutorial runs from a coroutine started after the level is built.
@@ -70,9 +70,9 @@ public class GameLevelScr : MonoBehaviour
 
     void GetUIMissileCount()
     {
-        UIMissileCount= new GameObject[MissionCount];
-        GameObject[] missilePre = new GameObject[MissionCount];
-        for (int i = 0; i < MissionCount; i++)
+        UIMissileCount= new GameObject[MissileCount];
+        GameObject[] missilePre = new GameObject[MissileCount];
+        for (int i = 0; i < MissileCount; i++)
         {
             missilePre[i] = Resources.Load(SystemTextData.UIPreAddress + "Missile") as GameObject;
             UIMissileCount[i] = UIMaid.SetCanvasByParent(missilePre[i]);
@@ -185,12 +185,12 @@ public class GameLevelScr : MonoBehaviour
         // is cleared even at zero.
         if (isMissileCountChance)
         {
-            if (MissionCount > 0)
+            if (MissileCount > 0)
             {
-                int index = MissionCount-1;
+                int index = MissileCount-1;
                 GameObject missile = UIMissileCount[index];
                 GameObject player = GameObject.FindGameObjectWithTag("Player");
-                MissionCount--;
+                MissileCount--;
                 Vector3 center = (missile.transform.position + player.transform.position) * 0.5f;
                 center -= new Vector3(0, 1.0f, 0);
                 Vector3 RelCenterPos = missile.transform.position - center;
@@ -206,12 +206,12 @@ public class GameLevelScr : MonoBehaviour
     {
         if (isMissileCountChance)
         {
-            if (MissionCount > 0)
+            if (MissileCount > 0)
             {
-                int index = MissionCount - 1;
+                int index = MissileCount - 1;
                 GameObject missile = UIMissileCount[index];
                 GameObject player = GameObject.FindGameObjectWithTag("Player");
-                MissionCount--;
+                MissileCount--;
 
                 StartCoroutine(MissileMoveLine(missile, player, speed));
                 

@@ -14,13 +14,13 @@ public class GameStatus
     public string version;  	// 版本
     public bool isStereo;   	// 是否 8声道
     public bool isUseHardWare; 	// 是否使用硬件加解密
-    public refencenes[] statusList; // 这里是一个引用类型的数组
+    public references[] statusList; // 这里是一个引用类型的数组
 
 
 }
 
 [System.Serializable]
-public class refencenes
+public class references
 {
     public string name;		// 游戏状态的名字
     public int id;			// 游戏状态的ID
@@ -54,7 +54,7 @@ public class JsonLoader
             Debug.Log("data file " + dataName + " is Null!");
             return null;
         }
-        dataList = JsonReadLind(dataReader);
+        dataList = JsonReadLines(dataReader);
         for (int i = 0; i < dataList.Count; i++)
         {
             goDataList.Add(JsonUtility.FromJson<GameObjData>(dataList[i]));
@@ -64,7 +64,7 @@ public class JsonLoader
     /// <summary>
     /// Count is kept but unused; blank lines are also returned and fail to parse as objects.
     /// </summary>
-    private static List<string> JsonReadLind(StreamReader dataReader)
+    private static List<string> JsonReadLines(StreamReader dataReader)
     {
         List<string> dataList = new List<string>();
         int count = 0;

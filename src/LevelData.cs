@@ -25,7 +25,7 @@ public class LevelData
     public static int[,] ObjdataToArr(string Objdata)
     {
         int width = SystemTextData.LevelScreenWidth;
-        int height = SystemTextData.LevelScrenHeight;
+        int height = SystemTextData.LevelScreenHeight;
         int[,] LevelArr = new int[height,width];
         int strCount = 0;
         // Braces are stripped so only comma-separated numbers remain; spaces are accepted by

@@ -8,23 +8,23 @@ using System.Collections;
 public class PhysicalPower
 {
     public static int PowerValue;//当前体力
-    public static int RecoverTimeOnSecone;//剩余恢复时间
+    public static int RecoverTimeOnSecond;//剩余恢复时间
     public static System.DateTime RecoverPowerTime;//记录恢复体力预计时间
-    public static System.TimeSpan reoverTime;//结束时间和现在时间差
+    public static System.TimeSpan recoverTime;//结束时间和现在时间差
     public static bool isTimeGoing = false;//计时器是否启动
 
    
 
-    public static void PhysicalPowerStar()//体力的开始 初始化
+    public static void PhysicalPowerStart()//体力的开始 初始化
     {
-        // When there is no saved recovery time, stamina starts full at MixPower and the recovery
+        // When there is no saved recovery time, stamina starts full at MaxPower and the recovery
         // time is set to now.
         if (!PlayerPrefs.HasKey("PlayerPowerMonth"))//没有数据存储
         {
             RecoverPowerTime = System.DateTime.Now;
             //存储体力恢复时间
             SavePower();
-            PowerValue = SystemTextData.MixPower;
+            PowerValue = SystemTextData.MaxPower;
         }
         else
         {
@@ -39,7 +39,7 @@ public class PhysicalPower
             }
             else//大于直接赋值
             {
-                PowerValue = SystemTextData.MixPower;//当现在时间大于等于结束时间时
+                PowerValue = SystemTextData.MaxPower;//当现在时间大于等于结束时间时
             }
         }
     }
@@ -47,7 +47,7 @@ public class PhysicalPower
     public static void PowerAddByMoney(int power)
     {
         int valueNum = (int)PowerValue + power;
-        if (valueNum < SystemTextData.MixPower)
+        if (valueNum < SystemTextData.MaxPower)
         {
             // Buying power moves the recovery time earlier by power × 60 ×
             // TimeRecoverPowerOnMinute seconds; reaching the cap sets it to now.
@@ -58,7 +58,7 @@ public class PhysicalPower
         else//当体力大于等于最大体力时
         {
             RecoverPowerTime = System.DateTime.Now;
-            PowerValue = SystemTextData.MixPower;
+            PowerValue = SystemTextData.MaxPower;
             isTimeGoing = false;
         }
 
@@ -68,13 +68,13 @@ public class PhysicalPower
     public static void PowerAdd(int power)//增加体力并修改体力数量
     {
         int valueNum = (int)PowerValue + power;
-        if (valueNum < SystemTextData.MixPower)
+        if (valueNum < SystemTextData.MaxPower)
         {
             PowerValue = valueNum;
         }
         else
         {
-            PowerValue = SystemTextData.MixPower;
+            PowerValue = SystemTextData.MaxPower;
             isTimeGoing = false;
         }
 
@@ -84,7 +84,7 @@ public class PhysicalPower
     public static void PowerReduce(int power)//减少体力并修改体力时间
     {
         int valueNum = (int)PowerValue - power;
-        if (valueNum < SystemTextData.MixPower)
+        if (valueNum < SystemTextData.MaxPower)
         {
             isTimeGoing = true;
         }
@@ -124,16 +124,16 @@ public class PhysicalPower
 
     public static void RecoverPowerOnTime()//现在时间和恢复时间差
     {
-        reoverTime = RecoverPowerTime - System.DateTime.Now;
-        RecoverTimeOnSecone = (int)reoverTime.TotalSeconds;
+        recoverTime = RecoverPowerTime - System.DateTime.Now;
+        RecoverTimeOnSecond = (int)recoverTime.TotalSeconds;
     }
 
     public static void NowadayPower()//计算现在体力
     {
         // Missing units round up: with 5-minute units and 301 s left, (301 + 300 - 0.1) / 60 / 5
-        // is 2, so the value is MixPower - 2.
-        if (PowerValue <= SystemTextData.MixPower)
-            PowerValue = SystemTextData.MixPower - (int)(reoverTime.TotalSeconds + 60 * SystemTextData.TimeRecoverPowerOnMinute - 0.1f) / 60 / SystemTextData.TimeRecoverPowerOnMinute;
+        // is 2, so the value is MaxPower - 2.
+        if (PowerValue <= SystemTextData.MaxPower)
+            PowerValue = SystemTextData.MaxPower - (int)(recoverTime.TotalSeconds + 60 * SystemTextData.TimeRecoverPowerOnMinute - 0.1f) / 60 / SystemTextData.TimeRecoverPowerOnMinute;
     }
 
     public static System.DateTime GetTime()
@@ -160,24 +160,24 @@ public class PhysicalPower
                 dt = System.DateTime.Now;
                 NowadayPower();
             }
-            reoverTime = RecoverPowerTime - dt;
-            RecoverTimeOnSecone = (int)reoverTime.TotalSeconds;
+            recoverTime = RecoverPowerTime - dt;
+            RecoverTimeOnSecond = (int)recoverTime.TotalSeconds;
 
             dt = dt.AddSeconds(1);
 
             // One unit is added whenever the seconds left are an exact multiple of the unit
             // length.
-            if (((int)RecoverTimeOnSecone) % (60 * SystemTextData.TimeRecoverPowerOnMinute) == 0)
+            if (((int)RecoverTimeOnSecond) % (60 * SystemTextData.TimeRecoverPowerOnMinute) == 0)
             {
                 PowerAdd(1);
             }
 
-            if (reoverTime.TotalSeconds <= 0)
+            if (recoverTime.TotalSeconds <= 0)
             {
                 isTimeGoing = false;
             }
 
-            Debug.Log(reoverTime);
+            Debug.Log(recoverTime);
             yield return new WaitForSeconds(1);
         }
     }
@@ -189,8 +189,8 @@ public class PhysicalPower
         {
             // Shows time until the next unit as m:ss; with 5-minute units and 421 s left, 121 s
             // remain, shown as "2:01".
-            int timeSecInt = ((int)reoverTime.TotalSeconds) % (60 * SystemTextData.TimeRecoverPowerOnMinute) % 60;
-            int timeMinInt = ((int)reoverTime.TotalSeconds) % (60 * SystemTextData.TimeRecoverPowerOnMinute) / 60;
+            int timeSecInt = ((int)recoverTime.TotalSeconds) % (60 * SystemTextData.TimeRecoverPowerOnMinute) % 60;
+            int timeMinInt = ((int)recoverTime.TotalSeconds) % (60 * SystemTextData.TimeRecoverPowerOnMinute) / 60;
             string timeSecStr;
             if (timeSecInt > 9)
                 timeSecStr = timeSecInt.ToString();

@@ -15,8 +15,8 @@ public class PreMissile : MonoBehaviour
     bool isTongXiang;
     bool isFlying;
 
-    Rigidbody2D Rigbody2DMissile;
-    float misslieSpeed;
+    Rigidbody2D Rigidbody2DMissile;
+    float missileSpeed;
     public static Vector3 missileV3bef;
     Vector3 missileV3;
     Animator missileAnim;
@@ -29,11 +29,11 @@ public class PreMissile : MonoBehaviour
     {
         // Start fixes the launch direction from GameLevelScr.missileFlyV3, sets the pose, then
         // sets the velocity, so the missile leaves already rotated toward its path.
-        Rigbody2DMissile = GetComponent<Rigidbody2D>();
+        Rigidbody2DMissile = GetComponent<Rigidbody2D>();
         missileAnim = GetComponent<Animator>();
         missileTra = transform;
 
-        misslieSpeed = 3;
+        missileSpeed = 3;
         isTongXiang = false;
 
         missileV3 = GameLevelScr.missileFlyV3;
@@ -64,15 +64,15 @@ public class PreMissile : MonoBehaviour
         MissileOutCam();
 
         // The animator gets the Manhattan speed, |vx| + |vy|; a velocity of (3, -4) gives 7.
-        missileAnim.SetFloat("missileSpeed", Mathf.Abs(Rigbody2DMissile.velocity.x) + Mathf.Abs(Rigbody2DMissile.velocity.y));
+        missileAnim.SetFloat("missileSpeed", Mathf.Abs(Rigidbody2DMissile.velocity.x) + Mathf.Abs(Rigidbody2DMissile.velocity.y));
     }
 
     void MissileFly()//导弹飞行改变速度
     {
         // missileV3 is a direction scaled by 3; missileV3bef keeps the launch velocity so a
         // reflector hit can compare against it.
-        Rigbody2DMissile.velocity = missileV3 * misslieSpeed;
-        missileV3bef = Rigbody2DMissile.velocity;
+        Rigidbody2DMissile.velocity = missileV3 * missileSpeed;
+        missileV3bef = Rigidbody2DMissile.velocity;
         isFlying = true;
     }
 
@@ -83,20 +83,20 @@ public class PreMissile : MonoBehaviour
         if (Vector2.Angle(new Vector2(0, 1),
             new Vector2(missileV3.x, missileV3.y)) <= 90)
         {
-            Rigbody2DMissile.rotation = -Vector2.Angle(new Vector2(-1, 0), new Vector2(missileV3.x, missileV3.y));
+            Rigidbody2DMissile.rotation = -Vector2.Angle(new Vector2(-1, 0), new Vector2(missileV3.x, missileV3.y));
         }
         else
         {
-            Rigbody2DMissile.rotation = Vector2.Angle(new Vector2(-1, 0), new Vector2(missileV3.x, missileV3.y));
+            Rigidbody2DMissile.rotation = Vector2.Angle(new Vector2(-1, 0), new Vector2(missileV3.x, missileV3.y));
 
         }
     }
 
     void MissileBoom()//导弹引爆动画
     {
-        // When MissionCount is zero or below, the shot ends the level; isBoo lets the loss report
+        // When MissileCount is zero or below, the shot ends the level; isBoo lets the loss report
         // and analytics run only once per missile.
-        if (GameLevelScr.MissionCount <= 0)
+        if (GameLevelScr.MissileCount <= 0)
         {
             if (isBoo)
             {
@@ -127,7 +127,7 @@ public class PreMissile : MonoBehaviour
             GameLevelScr.isMissileCountChance = true;
             GameLevelScr.isCanFire = true;
 
-            Rigbody2DMissile.velocity = new Vector2(0, 0);
+            Rigidbody2DMissile.velocity = new Vector2(0, 0);
             isFlying = false;
 
             Instantiate(MissileBomb, transform.position, transform.rotation);
@@ -177,10 +177,10 @@ public class PreMissile : MonoBehaviour
 
     void StartMissilePoss()
     {
-        float jia = Vector2.Angle(new Vector2(-1, 0),
+        float angle = Vector2.Angle(new Vector2(-1, 0),
             new Vector2(GameLevelScr.missileFlyV3.x, GameLevelScr.missileFlyV3.y));
 
-        transform.parent.transform.Rotate(0, 0, -jia);
+        transform.parent.transform.Rotate(0, 0, -angle);
     }
 
     void GameWin(Collider2D coler)
@@ -321,7 +321,7 @@ public class PreMissile : MonoBehaviour
             // On a reflector hit the missile snaps to the reflector's centre, then compares its
             // previous velocity with the reflector's axis.
             case "FanTan":
-                missileV3 = Rigbody2DMissile.velocity;
+                missileV3 = Rigidbody2DMissile.velocity;
                 PreciseImpact(col);
                 float x = col.collider.transform.position.x - col.collider.transform.FindChild("FanTanGetPoint").transform.position.x;
                 float y = col.collider.transform.position.y - col.collider.transform.FindChild("FanTanGetPoint").transform.position.y;
@@ -367,7 +367,7 @@ public class PreMissile : MonoBehaviour
 
             // While touching a reflector the velocity is forced each physics step; in a head-on
             // hit the pre-impact velocity is restored so the missile keeps its course.
-            Rigbody2DMissile.velocity = missileV3;
+            Rigidbody2DMissile.velocity = missileV3;
             MissileFlyPose();
 
             // The reflector turns into a trigger so the missile can pass out of it; leaving
@@ -414,14 +414,14 @@ public class PreMissile : MonoBehaviour
 
     void PreciseImpact(Collision2D col)
     {
-        Rigbody2DMissile.transform.position = col.collider.transform.position;
+        Rigidbody2DMissile.transform.position = col.collider.transform.position;
     }
 
     void UIMissileMove(GameObject obj, GameObject target, float speed)
     {
-        if (GameLevelScr.MissionCount > 0)
+        if (GameLevelScr.MissileCount > 0)
         {
-            GameLevelScr.MissionCount--;
+            GameLevelScr.MissileCount--;
             StartCoroutine(MoveType.MoveByLineOnParent(obj, target, speed));
         }
     }

@@ -35,7 +35,7 @@ public class PrePlayer : MonoBehaviour
             {
                 _skeletonAnimation.state.AddAnimation(1, "atk", false, 0);
             }
-            FireMisslie();
+            FireMissile();
             // MissileNum counts shots fired in this level; the missile uses it for star resets and
             // the one-shot achievement.
             GameLevelScr.MissileNum += 1;
@@ -43,7 +43,7 @@ public class PrePlayer : MonoBehaviour
         }
     }
 
-    void FireMisslie()
+    void FireMissile()
     {
         Instantiate(Missile, transform.position, transform.rotation);
     }

@@ -21,7 +21,7 @@ public class StarSceneScr : MonoBehaviour
     {
         StarSDK.SDKOn();
         SaveKiller();
-        PhysicalPower.PhysicalPowerStar();
+        PhysicalPower.PhysicalPowerStart();
         gameSaveGlobal = PlayerPrefs.GetInt("gameSave", 1);
         Data.LoadJsonData();
         GetLevelStar(MaxLevelNum);
@@ -40,7 +40,7 @@ public class StarSceneScr : MonoBehaviour
 
         //初始化事件
         anysdk.AnySDKUser.getInstance().setListener(this, "UserExternalCall");
-        StartCoroutine(Test());
+        StartCoroutine(DestroyLogo());
     }
 
     // Update is called once per frame
@@ -88,7 +88,7 @@ public class StarSceneScr : MonoBehaviour
         PlayerPrefs.DeleteAll();
     }
 
-    public IEnumerator Test()
+    public IEnumerator DestroyLogo()
     {
         yield return new WaitForSeconds(1);
         Destroy(ConLogo);

@@ -31,9 +31,9 @@ public class SystemTextData
     /// all together.
     /// </summary>
     public static int LevelScreenWidth = 10;
-    public static int LevelScrenHeight = 17;
+    public static int LevelScreenHeight = 17;
 
     public static int TimeRecoverPowerOnMinute = 5;
-    public static int MixPower = 20;
+    public static int MaxPower = 20;
     public static int LevelPower = 1;
 }

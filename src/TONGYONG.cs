@@ -56,10 +56,10 @@ public class TONGYONG : MonoBehaviour {
         // twice.
         Button texBut = GameObject.FindGameObjectWithTag("Achieve").GetComponent<Button>();
         texBut.enabled = false;
-        StartCoroutine(WatiSec(2, texBut));
+        StartCoroutine(WaitSec(2, texBut));
     }
 
-    IEnumerator WatiSec(float sec, Button bt)
+    IEnumerator WaitSec(float sec, Button bt)
     {
         yield return new WaitForSeconds(sec);
         bt.enabled = true;

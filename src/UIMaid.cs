@@ -57,8 +57,8 @@ public static class UIMaid
             one.transform.FindChild("Icon").GetComponent<Image>().sprite = Resources.Load(SystemTextData.AchAtrAddress + ach.Icon, typeof(Sprite)) as Sprite;
             one.transform.FindChild("Name").GetComponent<Text>().text = ach.Name;
             one.transform.FindChild("Document").GetComponent<Text>().text = ach.Document;
-            one.transform.FindChild("Reached").gameObject.SetActive(ach.isIntFristTime == 1);
-            if (ach.isIntFristTime == 1)
+            one.transform.FindChild("Reached").gameObject.SetActive(ach.isIntFirstTime == 1);
+            if (ach.isIntFirstTime == 1)
             {
                 ach.isIntCheck = 1;
                 PlayerPrefs.SetInt("isIntCheck" + i, 1);

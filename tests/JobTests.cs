@@ -20,7 +20,7 @@ public class JobTests : GameTest
         Assert.Equal(1, StarSceneScr.gameSaveGlobal);
         Assert.Equal(4, PlayerPrefs.GetInt("checkSave"));
         Assert.Equal(16, Data.LevelDatas.Count);
-        Assert.Equal(SystemTextData.MixPower, PhysicalPower.PowerValue);
+        Assert.Equal(SystemTextData.MaxPower, PhysicalPower.PowerValue);
         Assert.Equal(16, StarSceneScr.LevelStarGlobal.Length);
         Assert.Contains("[analytics] SDKOn", Output);
         Assert.Contains("[analytics] 1 test=12345", Output);
@@ -66,11 +66,11 @@ public class JobTests : GameTest
         Start(3);
         Do("Main SceneChange ChooseLevel", "Canvas LevelButton 1");
         Assert.Equal(1, ChooseLevelScene.LevelNumGlobal);
-        Assert.Equal(SystemTextData.MixPower - 1, PhysicalPower.PowerValue);
+        Assert.Equal(SystemTextData.MaxPower - 1, PhysicalPower.PowerValue);
         Do("GameLevel SceneChange ChooseLevel", "Canvas LevelChange 3");
         Assert.NotNull(GameObject.Find("GameLevel"));
         Assert.Equal(3, ChooseLevelScene.LevelNumGlobal);
-        Assert.Equal(SystemTextData.MixPower - 1, PhysicalPower.PowerValue);
+        Assert.Equal(SystemTextData.MaxPower - 1, PhysicalPower.PowerValue);
     }
 
     [Fact]
@@ -78,9 +78,9 @@ public class JobTests : GameTest
     {
         Start(3);
         Do("Main SceneChange ChooseLevel", "Canvas LevelButton 3", "GameLevel SceneChange ChooseLevel");
-        Assert.Equal(SystemTextData.MixPower - 1, PhysicalPower.PowerValue);
+        Assert.Equal(SystemTextData.MaxPower - 1, PhysicalPower.PowerValue);
         Do("wait 301");
-        Assert.Equal(SystemTextData.MixPower, PhysicalPower.PowerValue);
+        Assert.Equal(SystemTextData.MaxPower, PhysicalPower.PowerValue);
         Assert.False(PhysicalPower.isTimeGoing);
     }
 
@@ -172,7 +172,7 @@ public class JobTests : GameTest
     {
         Play(2, 3);
         Fire();
-        Assert.Equal(1, GameLevelScr.MissionCount);
+        Assert.Equal(1, GameLevelScr.MissileCount);
         Assert.True(GameLevelScr.isCanFire);
         Assert.NotEqual(new Vector3(-420, 870, 0), GameLevelScr.UIMissileCount[1].transform.position);
         Fire();

@@ -43,8 +43,8 @@ public class RuleTests : GameTest
     [InlineData(300, 19)]
     public void Stamina_RoundsMissingUnitsUp(int secondsLeft, int power)
     {
-        PhysicalPower.PowerValue = SystemTextData.MixPower;
-        PhysicalPower.reoverTime = TimeSpan.FromSeconds(secondsLeft);
+        PhysicalPower.PowerValue = SystemTextData.MaxPower;
+        PhysicalPower.recoverTime = TimeSpan.FromSeconds(secondsLeft);
         PhysicalPower.NowadayPower();
         Assert.Equal(power, PhysicalPower.PowerValue);
     }
@@ -56,7 +56,7 @@ public class RuleTests : GameTest
     public void Stamina_TimeText_ShowsTheTimeToTheNextUnit(bool going, int secondsLeft, string text)
     {
         PhysicalPower.isTimeGoing = going;
-        PhysicalPower.reoverTime = TimeSpan.FromSeconds(secondsLeft);
+        PhysicalPower.recoverTime = TimeSpan.FromSeconds(secondsLeft);
         Assert.Equal(text, PhysicalPower.GetPowerTimeOnStr());
     }
 
@@ -65,13 +65,13 @@ public class RuleTests : GameTest
     {
         PhysicalPower.RecoverPowerTime = DateTime.Now.AddMinutes(10);
         PhysicalPower.SavePower();
-        PhysicalPower.PhysicalPowerStar();
-        Assert.Equal(SystemTextData.MixPower - 2, PhysicalPower.PowerValue);
+        PhysicalPower.PhysicalPowerStart();
+        Assert.Equal(SystemTextData.MaxPower - 2, PhysicalPower.PowerValue);
         Assert.True(PhysicalPower.isTimeGoing);
         PhysicalPower.RecoverPowerTime = DateTime.Now.AddMinutes(-1);
         PhysicalPower.SavePower();
-        PhysicalPower.PhysicalPowerStar();
-        Assert.Equal(SystemTextData.MixPower, PhysicalPower.PowerValue);
+        PhysicalPower.PhysicalPowerStart();
+        Assert.Equal(SystemTextData.MaxPower, PhysicalPower.PowerValue);
     }
 
     [Fact]
@@ -84,7 +84,7 @@ public class RuleTests : GameTest
         Assert.Equal(18, PhysicalPower.PowerValue);
         Assert.Equal(recovery.AddMinutes(-10), PhysicalPower.RecoverPowerTime);
         PhysicalPower.PowerAddByMoney(5);
-        Assert.Equal(SystemTextData.MixPower, PhysicalPower.PowerValue);
+        Assert.Equal(SystemTextData.MaxPower, PhysicalPower.PowerValue);
         Assert.False(PhysicalPower.isTimeGoing);
     }
 
@@ -129,7 +129,7 @@ public class RuleTests : GameTest
         Do("Main SceneChange ChooseLevel", "LevelSelect LevelChange 1");
         Fire();
         Assert.Equal(0, Count("Missile"));
-        Assert.Equal(2, GameLevelScr.MissionCount);
+        Assert.Equal(2, GameLevelScr.MissileCount);
         Assert.True(GameLevelScr.isCanFire);
     }
 
@@ -187,14 +187,14 @@ public class RuleTests : GameTest
     {
         Start();
         Achievement.GetOneShotWinCount(2, 1);
-        Assert.Equal(0, Data.Achievement[1].isIntFristTime);
+        Assert.Equal(0, Data.Achievement[1].isIntFirstTime);
         Achievement.GetOneShotWinCount(1, 1);
         Assert.Equal(1, PlayerPrefs.GetInt("isIntFristTime1"));
         StarSceneScr.LevelStarGlobal[0] = 2;
         Achievement.GetStarCount();
-        Assert.Equal(0, Data.Achievement[2].isIntFristTime);
+        Assert.Equal(0, Data.Achievement[2].isIntFirstTime);
         StarSceneScr.LevelStarGlobal[5] = 1;
         Achievement.GetStarCount();
-        Assert.Equal(1, Data.Achievement[2].isIntFristTime);
+        Assert.Equal(1, Data.Achievement[2].isIntFirstTime);
     }
 }
