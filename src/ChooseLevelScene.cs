@@ -15,7 +15,7 @@ public class ChooseLevelScene : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         isCanOpenLevel = true;
-        Text.gameObject.SetActive(false);
+        Text.SetActive(false);
         RigidbodyMissile = Missile.GetComponent<Rigidbody2D>();
         // Progress is read once here, so a save changed later in this scene does not unlock more
         // buttons until the scene reloads.
@@ -29,7 +29,7 @@ public class ChooseLevelScene : MonoBehaviour {
         // flag is reset so the coroutine starts once per click.
         if (!isCanOpenLevel)
         {
-            Text.gameObject.SetActive(true);
+            Text.SetActive(true);
             StartCoroutine(HideText());
             isCanOpenLevel = true;
         }
@@ -75,7 +75,7 @@ public class ChooseLevelScene : MonoBehaviour {
     public IEnumerator HideText()
     {
         yield return new WaitForSeconds(1);
-        Text.gameObject.SetActive(false);
+        Text.SetActive(false);
 
         
     }

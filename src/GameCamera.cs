@@ -8,7 +8,6 @@ public class GameCamera : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
-	    float height = 5;
 	    float width = 2.81f;
 
 	    float size = GetComponent<Camera>().orthographicSize;
@@ -21,7 +20,7 @@ public class GameCamera : MonoBehaviour {
 
 	    if (orthographicSizeWidth <  width)
 	    {
-            // Solves width = 2·size·aspect for size; height is not used.
+            // Solves width = 2·size·aspect for size.
             size = width / (2.0f * realityAspect);
             GetComponent<Camera>().orthographicSize = size;
 	    }

@@ -35,8 +35,8 @@ public class GameLevelScr : MonoBehaviour
     {
         starNumGlobal = 0;
         missileFlyV3 = new Vector3(-1, 1, 0);
-        UIYouWin.gameObject.SetActive(false);
-        UIPause.gameObject.SetActive(false);
+        UIYouWin.SetActive(false);
+        UIPause.SetActive(false);
         MissileNum = 0;
         isCanFire = true;
         isMissileCountChance = false;
@@ -58,7 +58,7 @@ public class GameLevelScr : MonoBehaviour
         UIMissileMove(200);
         // Pause panel visibility drives time scale every frame; hiding the panel is enough to
         // resume.
-        if (UIPause.gameObject.activeSelf)
+        if (UIPause.activeSelf)
         {
             Time.timeScale = 0;
         }
@@ -71,11 +71,9 @@ public class GameLevelScr : MonoBehaviour
     void GetUIMissileCount()
     {
         UIMissileCount= new GameObject[MissileCount];
-        GameObject[] missilePre = new GameObject[MissileCount];
         for (int i = 0; i < MissileCount; i++)
         {
-            missilePre[i] = Resources.Load(SystemTextData.UIPreAddress + "Missile") as GameObject;
-            UIMissileCount[i] = UIMaid.SetCanvasByParent(missilePre[i]);
+            UIMissileCount[i] = UIMaid.SetCanvasByParent(Resources.Load(SystemTextData.UIPreAddress + "Missile") as GameObject);
             // Icons sit in a row 60 UI units apart starting at x -480.
             UIMissileCount[i].transform.localPosition = new Vector3(-480 + 60 * i, 870, 0);
         }
@@ -96,7 +94,7 @@ public class GameLevelScr : MonoBehaviour
                 {
                     continue;
                 }
-                GameObj.InsGameObj(levelArray[y, x],   x,  y, 0);
+                GameObj.InsGameObj(objcode,   x,  y, 0);
             }
         }
     }
@@ -169,7 +167,7 @@ public class GameLevelScr : MonoBehaviour
     void ShowMeToTouch()
     {
         GameObject obj = GameObject.FindGameObjectWithTag("Player");
-        GameObject instan = Instantiate(Resources.Load(SystemTextData.UIPreAddress+"fashe"), obj.transform.position + new Vector3(0.5f, 0.5f, 0), obj.transform.rotation) as GameObject;
+        Instantiate(Resources.Load(SystemTextData.UIPreAddress+"fashe"), obj.transform.position + new Vector3(0.5f, 0.5f, 0), obj.transform.rotation);
 
     }
 

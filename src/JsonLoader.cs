@@ -40,7 +40,6 @@ public class JsonLoader
     public static List<GameObjData> JsonLoaderOfGameObjData(string dataName)
     {
         string DataAddress = Application.dataPath + "/DATA/" + dataName + ".json";
-        List<string> dataList = new List<string>();
         List<GameObjData> goDataList = new List<GameObjData>();
         if (File.Exists(DataAddress) == false)
         {
@@ -54,7 +53,7 @@ public class JsonLoader
             Debug.Log("data file " + dataName + " is Null!");
             return null;
         }
-        dataList = JsonReadLines(dataReader);
+        List<string> dataList = JsonReadLines(dataReader);
         for (int i = 0; i < dataList.Count; i++)
         {
             goDataList.Add(JsonUtility.FromJson<GameObjData>(dataList[i]));
@@ -62,16 +61,14 @@ public class JsonLoader
         return goDataList;
     }
     /// <summary>
-    /// Count is kept but unused; blank lines are also returned and fail to parse as objects.
+    /// Blank lines are also returned and fail to parse as objects.
     /// </summary>
     private static List<string> JsonReadLines(StreamReader dataReader)
     {
         List<string> dataList = new List<string>();
-        int count = 0;
         while (!dataReader.EndOfStream)
         {
             dataList.Add(dataReader.ReadLine());
-            count++;
         }
         return dataList;
     }
@@ -111,9 +108,8 @@ public class JsonLoader
         if (Resources.Load("DATA/" + dataName) != null)
         {
             List<string> dataList = new List<string>();
-            string data = string.Empty;
             // The asset is loaded twice, once for the check and once to read.
-            data = Resources.Load("DATA/" + dataName).ToString();
+            string data = Resources.Load("DATA/" + dataName).ToString();
             data = data.Replace("\r\n", "*");
             String[] strings = data.Split('*');
             for (int i = 0; i < strings.Length; i++)

@@ -46,7 +46,7 @@ public class PhysicalPower
 
     public static void PowerAddByMoney(int power)
     {
-        int valueNum = (int)PowerValue + power;
+        int valueNum = PowerValue + power;
         if (valueNum < SystemTextData.MaxPower)
         {
             // Buying power moves the recovery time earlier by power × 60 ×
@@ -67,7 +67,7 @@ public class PhysicalPower
 
     public static void PowerAdd(int power)//增加体力并修改体力数量
     {
-        int valueNum = (int)PowerValue + power;
+        int valueNum = PowerValue + power;
         if (valueNum < SystemTextData.MaxPower)
         {
             PowerValue = valueNum;
@@ -83,7 +83,7 @@ public class PhysicalPower
 
     public static void PowerReduce(int power)//减少体力并修改体力时间
     {
-        int valueNum = (int)PowerValue - power;
+        int valueNum = PowerValue - power;
         if (valueNum < SystemTextData.MaxPower)
         {
             isTimeGoing = true;
@@ -167,7 +167,7 @@ public class PhysicalPower
 
             // One unit is added whenever the seconds left are an exact multiple of the unit
             // length.
-            if (((int)RecoverTimeOnSecond) % (60 * SystemTextData.TimeRecoverPowerOnMinute) == 0)
+            if (RecoverTimeOnSecond % (60 * SystemTextData.TimeRecoverPowerOnMinute) == 0)
             {
                 PowerAdd(1);
             }

@@ -102,7 +102,7 @@ public class PreMissile : MonoBehaviour
             {
                 if (!isWin)//播放失败动画
                 {
-                    GameObject getUI = UIMaid.Lost();
+                    UIMaid.Lost();
 
                     Achievement.GetLostCount(ChooseLevelScene.LevelNumGlobal);
 
@@ -135,10 +135,9 @@ public class PreMissile : MonoBehaviour
             if (GameLevelScr.MissileNum > 0)
             {
                 GameObject[] StarObjDes = GameObject.FindGameObjectsWithTag("Star");
-                int StarNum = StarObjDes.Length;
                 // Only one to three "Star" objects are removed; with more than three, none are
                 // destroyed here.
-                switch (StarNum)
+                switch (StarObjDes.Length)
                 {
                     case 1:
                         Destroy(StarObjDes[0]);
@@ -180,14 +179,14 @@ public class PreMissile : MonoBehaviour
         float angle = Vector2.Angle(new Vector2(-1, 0),
             new Vector2(GameLevelScr.missileFlyV3.x, GameLevelScr.missileFlyV3.y));
 
-        transform.parent.transform.Rotate(0, 0, -angle);
+        transform.parent.Rotate(0, 0, -angle);
     }
 
     void GameWin(Collider2D coler)
     {
         GameObject getUI = UIMaid.Win();
 
-        StarSDK.SDKlogTask(3, ChooseLevelScene.LevelNumGlobal.ToString(), System.Convert.ToString(1));
+        StarSDK.SDKlogTask(3, ChooseLevelScene.LevelNumGlobal.ToString(), "1");
         StarSDK.SDKfinishTask(ChooseLevelScene.LevelNumGlobal.ToString());
 
         // Analytics get a separate event for 0 to 3 stars; any other count is reported as an
@@ -212,27 +211,27 @@ public class PreMissile : MonoBehaviour
         }
 
 
-        GameObject star1Gameobj = getUI.transform.FindChild("Star").transform.FindChild("Star1").gameObject;
-        GameObject star2Gameobj = getUI.transform.FindChild("Star").transform.FindChild("Star2").gameObject;
-        GameObject star3Gameobj = getUI.transform.FindChild("Star").transform.FindChild("Star3").gameObject;
+        GameObject star1Gameobj = getUI.transform.FindChild("Star").FindChild("Star1").gameObject;
+        GameObject star2Gameobj = getUI.transform.FindChild("Star").FindChild("Star2").gameObject;
+        GameObject star3Gameobj = getUI.transform.FindChild("Star").FindChild("Star3").gameObject;
 
         // The win panel hides unearned star icons; a count outside 1 to 3 hides all three.
         switch (GameLevelScr.starNumGlobal)
         {
             case 1:
-                star3Gameobj.gameObject.SetActive(false);
-                star2Gameobj.gameObject.SetActive(false);
+                star3Gameobj.SetActive(false);
+                star2Gameobj.SetActive(false);
                 break;
             case 2:
-                star3Gameobj.gameObject.SetActive(false);
+                star3Gameobj.SetActive(false);
                 break;
             case 3:
 
                 break;
             default:
-                star3Gameobj.gameObject.SetActive(false);
-                star2Gameobj.gameObject.SetActive(false);
-                star1Gameobj.gameObject.SetActive(false);
+                star3Gameobj.SetActive(false);
+                star2Gameobj.SetActive(false);
+                star1Gameobj.SetActive(false);
                 break;
         }
         isWin = true;
@@ -323,8 +322,8 @@ public class PreMissile : MonoBehaviour
             case "FanTan":
                 missileV3 = Rigidbody2DMissile.velocity;
                 PreciseImpact(col);
-                float x = col.collider.transform.position.x - col.collider.transform.FindChild("FanTanGetPoint").transform.position.x;
-                float y = col.collider.transform.position.y - col.collider.transform.FindChild("FanTanGetPoint").transform.position.y;
+                float x = col.collider.transform.position.x - col.collider.transform.FindChild("FanTanGetPoint").position.x;
+                float y = col.collider.transform.position.y - col.collider.transform.FindChild("FanTanGetPoint").position.y;
 
                 Vector2 FanTanLimit1 = new Vector2(x, y);
 
@@ -397,7 +396,7 @@ public class PreMissile : MonoBehaviour
             // Retagging to "StarOut" keeps a collected star out of the next "Star" searches while
             // it flies to the player.
             coler.tag = "StarOut";
-            StartCoroutine(StarMoveLine(coler.gameObject, GameObject.FindGameObjectWithTag("Player").gameObject, 8));
+            StartCoroutine(StarMoveLine(coler.gameObject, GameObject.FindGameObjectWithTag("Player"), 8));
         }
 
         if (coler.tag == "BOSS")

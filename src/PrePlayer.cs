@@ -28,7 +28,7 @@ public class PrePlayer : MonoBehaviour
     void OnMouseDown()
     {
         // Firing is blocked while the UI window is open.
-        bool isOpen = GameObject.Find("Canvas").transform.FindChild("topUi").transform.FindChild("UI_Window").gameObject.activeSelf;
+        bool isOpen = GameObject.Find("Canvas").transform.FindChild("topUi").FindChild("UI_Window").gameObject.activeSelf;
         if (GameLevelScr.isCanFire && !isOpen)
         {
             if (_skeletonAnimation != null)

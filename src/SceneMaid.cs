@@ -18,7 +18,7 @@ public class SceneMaid : MonoBehaviour {
         GameObject theAudioMaid = GameObject.Find("AudioMaid");
         if (theAudioMaid == null)
         {
-            theAudioMaid = Instantiate(Resources.Load(SystemTextData.MaidAddress + "AudioMaid")) as GameObject;
+            Instantiate(Resources.Load(SystemTextData.MaidAddress + "AudioMaid"));
         }
     }
 }

@@ -28,7 +28,6 @@ public class SpinAnimation : MonoBehaviour {
     /// </summary>
     public void ddd()
     {
-        GameObject cha;
-        cha = (GameObject)Instantiate(Resources.Load("Spine/che_001"));
+        Instantiate(Resources.Load("Spine/che_001"));
     }
 }
