@@ -84,10 +84,10 @@ public class GameLevelScr : MonoBehaviour
     {
 
         int[,] levelArray = LevelData.ObjdataToArr(Data.LevelDatas[levelNum-1].Objdata);
-        // Bounds are 17 rows by 10 columns, matching SystemTextData; code 0 means an empty cell.
-        for (int y = 0; y <= 16; y++)
+        // Code 0 means an empty cell.
+        for (int y = 0; y < SystemTextData.LevelScreenHeight; y++)
         {
-            for (int x = 0; x <= 9; x++)
+            for (int x = 0; x < SystemTextData.LevelScreenWidth; x++)
             {
                 int objcode = levelArray[y, x];
                 if (objcode ==0)
@@ -109,7 +109,7 @@ public class GameLevelScr : MonoBehaviour
     {
         // Cell to world: each cell is 0.6 units and centred, and y is flipped so row 0 is the top.
         // Example: x 0, y 16 gives (0.3, 0.3).
-        GameObject.Instantiate(obj, new Vector3((x + 1)*0.6f - 0.3f, (17 - y)*0.6f - 0.3f, z), obj.transform.rotation);
+        GameObject.Instantiate(obj, new Vector3((x + 1)*0.6f - 0.3f, (SystemTextData.LevelScreenHeight - y)*0.6f - 0.3f, z), obj.transform.rotation);
 
     }
     #region HelpYou

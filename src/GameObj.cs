@@ -76,7 +76,7 @@ public class GameObj : MonoBehaviour
                     pre = Resources.Load("Prefabs/Soil", typeof(GameObject)) as GameObject;
                     break;
             }
-            GameObject instan = Instantiate(pre, new Vector3((x+1)*0.6f-0.3f, (17-y)*0.6f-0.3f,z), pre.transform.rotation) as GameObject;
+            GameObject instan = Instantiate(pre, new Vector3((x+1)*0.6f-0.3f, (SystemTextData.LevelScreenHeight-y)*0.6f-0.3f,z), pre.transform.rotation) as GameObject;
             if (GoData.Type == 7)
             {
                 Destroy(pre);

@@ -277,8 +277,7 @@ public class PreMissile : MonoBehaviour
 
     void ReInsStar()
     {
-        // Stars are rebuilt by scanning a 17 by 10 grid (y 0 to 16, x 0 to 9) for every object
-        // code of Type 5.
+        // Stars are rebuilt by scanning the layout grid for every object code of Type 5.
         int[,] objData = LevelData.ObjdataToArr(Data.LevelDatas[ChooseLevelScene.LevelNumGlobal - 1].Objdata);
 
         List<int> StarCodeList = new List<int>();
@@ -290,9 +289,9 @@ public class PreMissile : MonoBehaviour
             }
         }
 
-        for (int y = 0; y <= 16; ++y)
+        for (int y = 0; y < SystemTextData.LevelScreenHeight; ++y)
         {
-            for (int x = 0; x <= 9; ++x)
+            for (int x = 0; x < SystemTextData.LevelScreenWidth; ++x)
             {
                 for (int g = 0; g < StarCodeList.Count; ++g)
                 {

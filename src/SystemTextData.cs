@@ -27,8 +27,7 @@ public class SystemTextData
     public static String musicbtmpic2 = "UI/ChooseLevels/UI/main_music_o";
 
     /// <summary>
-    /// Layout grid size; GameLevelScr and GameObj also hard-code 10 columns and 17 rows, so change
-    /// all together.
+    /// Layout grid size, read by every grid scan and by the cell-to-world placement.
     /// </summary>
     public static int LevelScreenWidth = 10;
     public static int LevelScreenHeight = 17;
