@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The rules and branches that the jobs rest on.</summary>
+/// <summary>The rules and branches that those features rest on.</summary>
 public class RuleTests : GameTest
 {
     /// <summary>Sets one cell of a loaded level's layout.</summary>

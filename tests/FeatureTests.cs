@@ -8,8 +8,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of shared/PLAN.md's table, through the example's scenes and commands.</summary>
-public class JobTests : GameTest
+/// <summary>One test for each thing the game does, through the example's scenes and commands.</summary>
+public class FeatureTests : GameTest
 {
     [Fact]
     public void Start_WipesAStaleSave_LoadsTheTables_AndDropsTheLogoAfterASecond()
