@@ -71,9 +71,10 @@ public class GameLevelScr : MonoBehaviour
     void GetUIMissileCount()
     {
         UIMissileCount= new GameObject[MissileCount];
+        GameObject missilePre = Resources.Load(SystemTextData.UIPreAddress + "Missile") as GameObject;
         for (int i = 0; i < MissileCount; i++)
         {
-            UIMissileCount[i] = UIMaid.SetCanvasByParent(Resources.Load(SystemTextData.UIPreAddress + "Missile") as GameObject);
+            UIMissileCount[i] = UIMaid.SetCanvasByParent(missilePre);
             // Icons sit in a row 60 UI units apart starting at x -480.
             UIMissileCount[i].transform.localPosition = new Vector3(-480 + 60 * i, 870, 0);
         }
